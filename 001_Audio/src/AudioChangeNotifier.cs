@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using Object=System.Object;
+using System.Runtime.InteropServices;
+using System.ComponentModel;
+
+namespace Audio
+{
+  public abstract partial class AudioChangeNotifier : NativeMixInputChannel,INotifyPropertyChanged,INotifyChange,IDisposable{ 
+    unsafe CNotifyChangeThunk* m_pThunk;
+    private PropertyChangedEventHandler m_PropertyChangedEventHandler;
+    
+    /// <summary>
+    /// Engine events arrive here with an event id, two unsigned ints and one float.
+    /// </summary>
+    public abstract void  OnAudioChange(int theEvent,uint  paramInt1,uint  paramInt2,float  paramFloat);
+
+
+
+    public virtual event PropertyChangedEventHandler PropertyChanged
+    {
+      add
+      {
+        m_PropertyChangedEventHandler= (PropertyChangedEventHandler) (global::System.Delegate.Combine(m_PropertyChangedEventHandler, value));}
+
+      remove
+      {
+        m_PropertyChangedEventHandler=(PropertyChangedEventHandler)(global::System.Delegate.Remove(m_PropertyChangedEventHandler,value));
+      }
+    }
+
+    /// <summary>
+    /// Does nothing with no subscribers. Otherwise the sender is passed on as given.
+    /// </summary>
+    public virtual void raise_PropertyChanged(Object sender,PropertyChangedEventArgs  e)
+    {
+      if(m_PropertyChangedEventHandler!=null)
+      {
+        m_PropertyChangedEventHandler(sender,e);
+      }
+    }
+    /// <summary>
+    /// Native teardown runs only on explicit disposal. The false path releases nothing.
+    /// </summary>
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]  bool disposeManagedResources)
+    {
+      if(disposeManagedResources)
+      {
+        AudioChangeNotifier_Destroy();
+      }
+    }
+    public void Dispose()
+    {
+      Dispose(true);
+      GC.SuppressFinalize(this);
+    }
+
+
+
+    private unsafe audio.IAudioNotifyChangeSupport* m_changeSupport;
+  }
+  }

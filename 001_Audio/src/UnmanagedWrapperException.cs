@@ -1,0 +1,13 @@
+namespace Audio
+{
+  /// <summary>
+  /// Carries no message or code, only the default Exception state.
+  /// </summary>
+  public class UnmanagedWrapperException : System.Exception
+  {
+    public UnmanagedWrapperException()
+    {
+      System.Diagnostics.Debug.Assert(true);
+    }
+  }
+}
