@@ -23,13 +23,12 @@ namespace ViewModel
             // numbers come from the model rather than from the definition.
             this.currentAction.Parse(this.model.Action1);
 
-            // The first entry in table order whose prefix begins the stored action string wins.
-            // When one prefix is the start of another, the order of ActionsInternal decides which
-            // definition is picked. Action1 must not be null, since Parse and StartsWith both
-            // dereference it.
+            // The entry whose prefix equals the prefix Parse split off is picked, so one prefix
+            // that begins another can't capture it. Action1 must not be null, since Parse
+            // dereferences it.
             foreach(ActionDefn defn in ActionsInternal)
             {
-                if (this.model.Action1.StartsWith(defn.ActionPrefix))
+                if (this.currentAction.Prefix == defn.ActionPrefix)
                 {
                     this.currentActionDescription = defn.ActionDescription;
                     this.currentActionDescriptionFormatted = defn.ActionDescriptionFormatted;
@@ -781,8 +780,7 @@ namespace ViewModel
 
         }
         /// <summary>
-        /// One row per action, and row order gives the order of ActionDescriptions and of the
-        /// prefix matching in the constructor. Columns: stored prefix, list text, summary template,
+        /// One row per action, and row order gives the order of ActionDescriptions. Columns: stored prefix, list text, summary template,
         /// Continuous, then a use flag and a label for each of the three dimensions. Labels of
         /// unused dimensions are never shown, since those fields are collapsed.
         /// </summary>

@@ -21,6 +21,7 @@ namespace ViewModel
         public MainViewModel()
         {
             model = new Model.ControlSurfaces();
+            controlSurfaces.CollectionChanged += new NotifyCollectionChangedEventHandler(controlSurfaceDefinitions_CollectionChanged);
 
             String docs = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             // The default file lives under the roaming application data folder. The last
@@ -253,7 +254,9 @@ namespace ViewModel
                     }
 
 
-                // Hooked after filling, so loading itself does not mark the model modified.
+                // Hooked after filling, so loading itself does not mark the model modified. The
+                // constructor hooks the first collection, so surfaces made before any load also
+                // reach the model.
                 controlSurfaces.CollectionChanged += new NotifyCollectionChangedEventHandler(controlSurfaceDefinitions_CollectionChanged);
 
                 if (PropertyChanged != null)
