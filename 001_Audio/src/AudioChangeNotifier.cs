@@ -57,6 +57,19 @@ namespace Audio
 
 
 
+    /// <summary>
+    /// Keeps the engine object's change support and registers a new thunk with it, so engine
+    /// events reach OnAudioChange.
+    /// </summary>
+    protected unsafe AudioChangeNotifier(audio.IMixInputChannel* p):base(p)
+    {
+      m_changeSupport=&p->m_changeSupport;
+      m_pThunk=CNotifyChangeThunk.Create(m_changeSupport,this);
+    }
+    private unsafe void AudioChangeNotifier_Destroy()
+    {
+      CNotifyChangeThunk.Destroy(m_changeSupport,ref m_pThunk);
+    }
     private unsafe audio.IAudioNotifyChangeSupport* m_changeSupport;
   }
   }

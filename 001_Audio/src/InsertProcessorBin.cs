@@ -21,7 +21,24 @@ namespace Audio
       Rebuild();
     }
     
+    /// <summary>
+    /// Wraps each device instance of the native bin, in the bin's order.
+    /// </summary>
+    private unsafe void Rebuild()
+    {
+      audio.PtrList* instances=&m_Unmanaged.m_pNative->m_instances;
+      for(int i=0;i<instances->m_count;i++)
+      {
+        m_List.Add(new DeviceInstance((audio.IDeviceInstance*)instances->m_items[i]));
+      }
+    }
+    
     #region IList<DeviceInstance> Members
+
+    public virtual void Add(DeviceInstance deviceInstance)
+    {
+      throw new NotImplementedException("AudioMixer.h",0);
+    }
 
     public virtual void Clear()
     {
@@ -42,6 +59,11 @@ namespace Audio
       return m_List.IndexOf(deviceInstance);
     }
 
+    public virtual void Insert(int index,DeviceInstance deviceInstance)
+    {
+      throw new NotImplementedException("AudioMixer.h",0);
+    }
+
     public virtual bool IsFixedSize
     {
       [return: MarshalAs(UnmanagedType.U1)]
@@ -58,6 +80,11 @@ namespace Audio
     public virtual bool Remove(DeviceInstance  deviceInstance)
     {
       throw new NotImplementedException("c:\\projects\\forte428\\dotnetwrapper\\audiomixer\\AudioMixer.h",789);
+    }
+
+    public virtual void RemoveAt(int index)
+    {
+      throw new NotImplementedException("AudioMixer.h",0);
     }
 
     /// <summary>

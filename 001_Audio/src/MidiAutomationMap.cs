@@ -29,6 +29,22 @@ namespace Audio
     /// Rebuild is not called here, so m_List stays empty: Count is zero and lookups find nothing.
     /// </summary>
     MidiAutomationMap():base(){}
+
+    /// <summary>
+    /// Wraps each config of the native map, in the map's order.
+    /// </summary>
+    private unsafe void Rebuild()
+    {
+      audio.PtrList* configs=&m_Unmanaged.m_pNative->m_configs;
+      for(int i=0;i<configs->m_count;i++)
+      {
+        m_List.Add(new MidiAutomation((audio.IMidiAutomationCfg*)configs->m_items[i]));
+      }
+    }
+    public virtual void Add(MidiAutomation midiAutomation)
+    {
+      throw new NotImplementedException("AudioMixer.h",0);
+    }
     public virtual void Clear()
     {
       throw new NotImplementedException("c:\\projects\\forte428\\dotnetwrapper\\audiomixer\\AudioMixer.h",383);
@@ -48,6 +64,11 @@ namespace Audio
       return m_List.IndexOf(midiAutomation);
     }
 
+    public virtual void Insert(int index,MidiAutomation midiAutomation)
+    {
+      throw new NotImplementedException("AudioMixer.h",0);
+    }
+
     public virtual bool IsFixedSize
     {
       [return: MarshalAs(UnmanagedType.U1)]
@@ -58,6 +79,12 @@ namespace Audio
     {
       [return: MarshalAs(UnmanagedType.U1)]
       get{ return false; }
+    }
+    
+    [return: MarshalAs(UnmanagedType.U1)]
+    public virtual bool Remove(MidiAutomation midiAutomation)
+    {
+      throw new NotImplementedException("AudioMixer.h",0);
     }
     
     public virtual void RemoveAt(int index)

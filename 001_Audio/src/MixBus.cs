@@ -7,6 +7,26 @@ namespace Audio
         private MidiAutomationMap m_midiAutomation;
         private InsertProcessorBin m_inserts;
 
+        public unsafe MixBus(IMixBus* p) : base(p)
+        {
+            m_inserts = new InsertProcessorBin(p->m_inserts);
+            m_midiAutomation = new MidiAutomationMap(p->m_midiAutomation);
+        }
+        public unsafe string ScribbleStrip
+        {
+            get
+            {
+                return new string(NativeMethods.GetString(&m_pNative->m_scribbleStrip));
+            }
+        }
+        public unsafe string Output
+        {
+            get
+            {
+                return new string(NativeMethods.GetString(&m_pNative->m_output));
+            }
+        }
+
         public InsertProcessorBin Inserts
         {
           get

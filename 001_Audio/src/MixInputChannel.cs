@@ -5,6 +5,11 @@ namespace Audio {
         private MidiAutomationMap m_midiAutomation;
         private InsertProcessorBin m_inserts;
 
+        public unsafe MixInputChannel(IMixInputChannel* p) : base(p) {
+            m_inserts = new InsertProcessorBin(p->m_inserts);
+            m_midiAutomation = new MidiAutomationMap(p->m_midiAutomation);
+        }
+
         public InsertProcessorBin Inserts
         {
             get {

@@ -22,6 +22,17 @@ namespace Audio
       m_List=new System.Collections.Generic.List<MixInputChannel>();
       Rebuild();
     }
+    /// <summary>
+    /// Wraps each input channel of the native group, in the group's order.
+    /// </summary>
+    private unsafe void Rebuild()
+    {
+      audio.PtrList* channels=&m_Unmanaged.m_pNative->m_channels;
+      for(int i=0;i<channels->m_count;i++)
+      {
+        m_List.Add(new MixInputChannel((audio.IMixInputChannel*)channels->m_items[i]));
+      }
+    }
     #region IList<MixInputChannel> Members
 
     /// <summary>
@@ -223,6 +234,19 @@ namespace Audio
 
 
 
+    /// <summary>
+    /// Keeps the engine object's change support and registers a new thunk with it, so engine
+    /// events reach OnAudioChange.
+    /// </summary>
+    protected unsafe MixInputChannelNotifier(audio.IMixInputGroup* p):base(p)
+    {
+      m_changeSupport=&p->m_changeSupport;
+      m_pThunk=CNotifyChangeThunk.Create(m_changeSupport,this);
+    }
+    private unsafe void MixInputChannelNotifier_Destroy()
+    {
+      CNotifyChangeThunk.Destroy(m_changeSupport,ref m_pThunk);
+    }
     private unsafe audio.IAudioNotifyChangeSupport* m_changeSupport;
   }
   public abstract partial class InsertProcessorNotifier : NativeMixBus,INotifyPropertyChanged,INotifyChange,IDisposable{ 
@@ -280,6 +304,19 @@ namespace Audio
 
 
 
+    /// <summary>
+    /// Keeps the engine object's change support and registers a new thunk with it, so engine
+    /// events reach OnAudioChange.
+    /// </summary>
+    protected unsafe InsertProcessorNotifier(audio.IMixBus* p):base(p)
+    {
+      m_changeSupport=&p->m_changeSupport;
+      m_pThunk=CNotifyChangeThunk.Create(m_changeSupport,this);
+    }
+    private unsafe void InsertProcessorNotifier_Destroy()
+    {
+      CNotifyChangeThunk.Destroy(m_changeSupport,ref m_pThunk);
+    }
     private unsafe audio.IAudioNotifyChangeSupport* m_changeSupport;
   }
   public abstract partial class AutomationNotifier : NativeMixer,INotifyPropertyChanged,INotifyChange,IDisposable{ 
@@ -337,6 +374,19 @@ namespace Audio
 
 
 
+    /// <summary>
+    /// Keeps the engine object's change support and registers a new thunk with it, so engine
+    /// events reach OnAudioChange.
+    /// </summary>
+    protected unsafe AutomationNotifier(audio.IMixer* p):base(p)
+    {
+      m_changeSupport=&p->m_changeSupport;
+      m_pThunk=CNotifyChangeThunk.Create(m_changeSupport,this);
+    }
+    private unsafe void AutomationNotifier_Destroy()
+    {
+      CNotifyChangeThunk.Destroy(m_changeSupport,ref m_pThunk);
+    }
     private unsafe audio.IAudioNotifyChangeSupport* m_changeSupport;
   }
   /// <summary>

@@ -5,6 +5,26 @@ namespace Audio
     public class MixInputGroup : MixInputChannelNotifier
     {
         private MidiAutomationMap m_midiAutomation;
+
+        public unsafe MixInputGroup(IMixInputGroup* p) : base(p)
+        {
+            m_Channels = new MixInputChannelSet(p);
+            m_midiAutomation = new MidiAutomationMap(p->m_midiAutomation);
+        }
+        public unsafe string ScribbleStrip
+        {
+            get
+            {
+                return new string(NativeMethods.GetString(&m_pNative->m_scribbleStrip));
+            }
+        }
+        public unsafe bool isMuted
+        {
+            get
+            {
+                return m_pNative->m_muted;
+            }
+        }
         /// <summary>
         /// Codes not listed in the switch raise no notification.
         /// </summary>

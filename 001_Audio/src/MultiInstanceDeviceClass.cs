@@ -9,6 +9,10 @@ namespace Audio
         /// Held boxed as ValueType, so readers must unbox it to the exact struct type.
         /// </summary>
         private System.ValueType m_clsid;
+        public unsafe MultiInstanceDeviceClass(IMultiInstanceDeviceClass* p) : base((IDeviceClass*)p)
+        {
+            m_clsid = p->m_clsid;
+        }
         public System.ValueType Clsid
         {
             get

@@ -17,6 +17,10 @@ namespace Audio {
     public class DeviceClass :NativeDeviceClass
     {
         private string n_name;
+        public unsafe DeviceClass(IDeviceClass* p) : base(p)
+        {
+            n_name = new string(NativeMethods.GetString(&p->m_name));
+        }
         public string Name
         {
             get

@@ -22,6 +22,12 @@ namespace Audio {
         private MidiAutomationMap m_midiAutomation;
         private DeviceClass m_myClass;
 
+        public unsafe DeviceInstance(IDeviceInstance* p) : base(p)
+        {
+            m_myClass = new DeviceClass(p->m_class);
+            m_midiAutomation = new MidiAutomationMap(p->m_midiAutomation);
+        }
+
         public DeviceClass Class
         {
           get

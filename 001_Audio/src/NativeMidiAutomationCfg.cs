@@ -13,4 +13,12 @@ namespace Audio {
 			}
 		}
 	}
+
+    /// <summary>
+    /// One entry of a MidiAutomationMap.
+    /// </summary>
+    public class MidiAutomation : NativeMidiAutomationCfg
+    {
+        public unsafe MidiAutomation(IMidiAutomationCfg* p) : base(p) { }
+    }
 }
