@@ -780,7 +780,8 @@ namespace ViewModel
 
         }
         /// <summary>
-        /// One row per action, and row order gives the order of ActionDescriptions. Columns: stored prefix, list text, summary template,
+        /// One row per action, and row order gives the order of ActionDescriptions.
+        /// Columns: stored prefix, list text, summary template,
         /// Continuous, then a use flag and a label for each of the three dimensions. Labels of
         /// unused dimensions are never shown, since those fields are collapsed.
         /// </summary>
