@@ -408,7 +408,7 @@ namespace Audio
       }
 
     }}
-    private void Finalize()
+    ~AutomationNotifySink()
     {
       Destroy();
     }
