@@ -73,8 +73,11 @@ namespace Tests
             bus->m_inserts->m_instances.Add(reverb);
             bus->m_inserts->m_instances.Add(IDeviceInstance.Create(IDeviceClass.Create("Delay")));
             IMixInputGroup* group = IMixInputGroup.Create("Piano");
+            IMixInputChannel* second = IMixInputChannel.Create();
+            second->m_inserts->m_instances.Add(IDeviceInstance.Create(IDeviceClass.Create("Compressor")));
+            second->m_midiAutomation->m_configs.Add(NativeMethods.New<IMidiAutomationCfg>());
             group->m_channels.Add(IMixInputChannel.Create());
-            group->m_channels.Add(IMixInputChannel.Create());
+            group->m_channels.Add(second);
 
             var mixBus = new MixBus(bus);
             var mixGroup = new MixInputGroup(group);
@@ -84,6 +87,8 @@ namespace Tests
             Assert.True(Assert.Single(mixBus.Inserts[0].midiAutomation).m_pNative == reverb->m_midiAutomation->m_configs.m_items[0]);
             Assert.Equal(2, mixGroup.Channels.Count);
             Assert.True(mixGroup.Channels[1].m_pNative == group->m_channels.m_items[1]);
+            Assert.Equal("Compressor", Assert.Single(mixGroup.Channels[1].Inserts).Class.Name);
+            Assert.Single(mixGroup.Channels[1].midiAutomation);
 
             Assert.Throws<Audio.NotImplementedException>(() => mixBus.Inserts.Add(mixBus.Inserts[0]));
             Assert.Throws<Audio.NotImplementedException>(() => mixBus.midiAutomation.Remove(null));
