@@ -237,7 +237,7 @@ namespace ViewModel
 
             meas.Kind = Model.ActionKind.ActionSimpleAssign;
             meas.Param1 = "1";
-            meas.Param1 = "0";
+            meas.Param2 = "0";
             meas.Ch = "1";
             meas.Action1 = "NoAction";
 
