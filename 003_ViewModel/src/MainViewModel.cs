@@ -152,17 +152,18 @@ namespace ViewModel
                 {
                     System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(Model.ControlSurfaces));
                     // FileMode.Create overwrites an existing file, starting it from empty.
-                    System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create);
+                    using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create))
+                    {
+                        // Make the output good and readable
+                        System.Xml.XmlTextWriter txtWriter = new System.Xml.XmlTextWriter(fs, Encoding.UTF8);
+                        txtWriter.Formatting = System.Xml.Formatting.Indented;
+                        txtWriter.Flush();
+                        fs.Position = 0;
 
-                    // Make the output good and readable
-                    System.Xml.XmlTextWriter txtWriter = new System.Xml.XmlTextWriter(fs, Encoding.UTF8);
-                    txtWriter.Formatting = System.Xml.Formatting.Indented;
-                    txtWriter.Flush();
-                    fs.Position = 0;
-
-                    xml.Serialize(txtWriter, model);
-                    fs.Flush();
-                    fs.Close();
+                        xml.Serialize(txtWriter, model);
+                        fs.Flush();
+                        fs.Close();
+                    }
 
                     // Cleared only after serializing succeeds. On an exception, Modified and
                     // theFilePath keep their values.
@@ -226,18 +227,22 @@ namespace ViewModel
 
             try
             {
-                Model.ModelStatus.Modified = false;
                 System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(Model.ControlSurfaces));
-                System.IO.FileStream fs = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
-                System.Xml.XmlTextReader txtReader = new System.Xml.XmlTextReader(fs);
-                // With no resolver, DTDs or external entities referenced by the file are not
-                // fetched.
-                txtReader.XmlResolver = null;
+                using (System.IO.FileStream fs = new System.IO.FileStream(filepath, System.IO.FileMode.Open))
+                {
+                    System.Xml.XmlTextReader txtReader = new System.Xml.XmlTextReader(fs);
+                    // With no resolver, DTDs or external entities referenced by the file are not
+                    // fetched.
+                    txtReader.XmlResolver = null;
 
-                model = (Model.ControlSurfaces)xml.Deserialize(txtReader);
+                    model = (Model.ControlSurfaces)xml.Deserialize(txtReader);
 
-                fs.Close();
+                    fs.Close();
+                }
 
+                // Cleared only once the file has been read, so a failed load keeps unsaved
+                // changes marked.
+                Model.ModelStatus.Modified = false;
                 theFilePath = filepath;
 
 
