@@ -880,7 +880,8 @@ namespace ViewModel
                     {
                         // Reset clears only the valid flags, so the ActionDimension reads below
                         // all see 1. Each dimension the new action uses therefore starts at 1, and
-                        // the dimensions it does not use are left out of Action1.
+                        // the dimensions it does not use are left out of Action1, but for dimension
+                        // 2 before a used dimension 3, since Parse fills dimensions by position.
                         this.currentAction.Reset();
                         this.currentAction.Prefix = defn.ActionPrefix;
 
