@@ -16,16 +16,16 @@ namespace Audio {
 
     public class DeviceClass :NativeDeviceClass
     {
-        private string n_name;
+        private string m_name;
         public unsafe DeviceClass(IDeviceClass* p) : base(p)
         {
-            n_name = new string(NativeMethods.GetString(&p->m_name));
+            m_name = new string(NativeMethods.GetString(&p->m_name));
         }
         public string Name
         {
             get
             {
-                return n_name;
+                return m_name;
             }
         }
     }

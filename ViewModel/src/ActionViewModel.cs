@@ -680,14 +680,14 @@ namespace ViewModel
         /// </summary>
         public struct ActionDefn
         {
-            public ActionDefn(string prefix, string description, string formattedDecription, bool continuous,
+            public ActionDefn(string prefix, string description, string formattedDescription, bool continuous,
                 bool usesDimension1, string labelDimension1,
                 bool usesDimension2, string  labelDimension2,
                 bool usesDimension3, string labelDimension3)
             {
                 this.actionPrefix = prefix;
                 this.actionDescription = description;
-                this.actionDescriptionFormatted = formattedDecription;
+                this.actionDescriptionFormatted = formattedDescription;
                 this.continuous = continuous;
                 this.usesDimension1 = usesDimension1;
                 this.usesDimension2 = usesDimension2;

@@ -23,9 +23,9 @@ namespace ViewModel
             if (model.Action != null)
             {
                 actions.Clear();
-                foreach (Model.Action deletgate in model.Action)
+                foreach (Model.Action action in model.Action)
                 {
-                    ActionViewModel ad = new ActionViewModel(deletgate);
+                    ActionViewModel ad = new ActionViewModel(action);
                     actions.Add(ad);
                 }
             }
@@ -129,16 +129,16 @@ namespace ViewModel
             else
             {
 
-                Model.Action[] meas = new Model.Action[Actions.Count];
+                Model.Action[] actionModels = new Model.Action[Actions.Count];
 
                 int index = 0;
 
-                foreach (ActionViewModel md in actions)
+                foreach (ActionViewModel vm in actions)
                 {
-                    meas[index++] = md.theModel;
+                    actionModels[index++] = vm.theModel;
                 }
 
-                model.Action = meas;
+                model.Action = actionModels;
 
                 Model.ModelStatus.Modified = true;
             }
@@ -155,7 +155,7 @@ namespace ViewModel
                 {
                     // The parameter must be a cmd_rename_info. Anything else arrives as null.
                     _renameControlSurfaceDefinitionCommand =
-                        new RelayCommand(param => cmeexe_Rename(param as cmd_rename_info), param => cmdcan_Rename());
+                        new RelayCommand(param => cmdexe_Rename(param as cmd_rename_info), param => cmdcan_Rename());
 
                 }
                 return _renameControlSurfaceDefinitionCommand;
@@ -170,7 +170,7 @@ namespace ViewModel
             public ControlSurfaceViewModel selectedControlSurfaceDefinition;
             public String newName;
         }
-        private void cmeexe_Rename(cmd_rename_info parameter)
+        private void cmdexe_Rename(cmd_rename_info parameter)
         {
 
             // Renames the surface named in the parameter, which need not be this instance. The
@@ -233,15 +233,15 @@ namespace ViewModel
 
             // A new action starts as a simple assignment on channel 1, with Action1 set to
             // "NoAction".
-            Model.Action meas = new Model.Action();
+            Model.Action action = new Model.Action();
 
-            meas.Kind = Model.ActionKind.ActionSimpleAssign;
-            meas.Param1 = "1";
-            meas.Param2 = "0";
-            meas.Ch = "1";
-            meas.Action1 = "NoAction";
+            action.Kind = Model.ActionKind.ActionSimpleAssign;
+            action.Param1 = "1";
+            action.Param2 = "0";
+            action.Ch = "1";
+            action.Action1 = "NoAction";
 
-            ActionViewModel adv = new ActionViewModel(meas);
+            ActionViewModel adv = new ActionViewModel(action);
 
             // Adding fires the collection handler, which puts the action into model.Action.
             Actions.Add(adv);

@@ -23,10 +23,10 @@ namespace ViewModel
             model = new Model.ControlSurfaces();
             controlSurfaces.CollectionChanged += new NotifyCollectionChangedEventHandler(controlSurfaceDefinitions_CollectionChanged);
 
-            String docs = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            String appData = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             // The default file lives under the roaming application data folder. The last
             // successful load or save replaces it.
-            theFilePath = docs + @"\teltator\forte 2\MyControlSurfaceDefinitions.xml";
+            theFilePath = appData + @"\teltator\forte 2\MyControlSurfaceDefinitions.xml";
         }
 
         public ObservableCollection<ControlSurfaceViewModel> ControlSurfaces
@@ -52,16 +52,16 @@ namespace ViewModel
             else
             {
 
-                Model.ControlSurface[] meas = new Model.ControlSurface[controlSurfaces.Count];
+                Model.ControlSurface[] surfaceModels = new Model.ControlSurface[controlSurfaces.Count];
 
                 int index = 0;
 
-                foreach (ControlSurfaceViewModel md in controlSurfaces)
+                foreach (ControlSurfaceViewModel vm in controlSurfaces)
                 {
-                    meas[index++] = md.theModel;
+                    surfaceModels[index++] = vm.theModel;
                 }
 
-                model.ControlSurface = meas;
+                model.ControlSurface = surfaceModels;
 
                 Model.ModelStatus.Modified = true;
             }
@@ -210,8 +210,8 @@ namespace ViewModel
         {
             if (filepath == null)
             {
-                String docs = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                filepath = docs + @"\teltator\forte 2\MyControlSurfaceDefinitions.xml";
+                String appData = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                filepath = appData + @"\teltator\forte 2\MyControlSurfaceDefinitions.xml";
             }
 
             // Prompts only when there are unsaved changes. Loading goes on whatever the answer or
@@ -355,14 +355,14 @@ namespace ViewModel
         /// </summary>
         private void cmdexe_ControlSurface_Create(Object unused)
         {
-            Model.ControlSurface meas = new Model.ControlSurface();
+            Model.ControlSurface surface = new Model.ControlSurface();
 
-            meas.Name = "New Control Surface " + createIndex++;
-            meas.Enabled = "1";
+            surface.Name = "New Control Surface " + createIndex++;
+            surface.Enabled = "1";
             // "1" matches the first entry of ControlSurfaceViewModel.BankSizes.
-            meas.BankSize = "1";
+            surface.BankSize = "1";
 
-            ControlSurfaceViewModel cdv = new ControlSurfaceViewModel(meas);
+            ControlSurfaceViewModel cdv = new ControlSurfaceViewModel(surface);
 
             ControlSurfaces.Add(cdv);
 
