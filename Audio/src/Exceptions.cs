@@ -21,14 +21,13 @@ namespace Audio
     /// </summary>
     public unsafe VerboseException(string prepend,audio.CVerboseException* append)
     {
-      this.message=prepend+"\n"+new string(NativeMethods.GetString((ATL.NativeString*)append));
-      // The code is read as an int four bytes past the start of the native exception object.
-      this.code=*(int*)((nint)append+4);
+      this.message=prepend+"\n"+new string(NativeMethods.GetString(&append->m_message));
+      this.code=append->m_code;
     }
     public unsafe VerboseException(audio.CVerboseException* append)
     {
-      this.message=new string(NativeMethods.GetString((ATL.NativeString*)append));
-      this.code=*(int*)((nint)append+4);
+      this.message=new string(NativeMethods.GetString(&append->m_message));
+      this.code=append->m_code;
     }
   }
   /// <summary>

@@ -129,12 +129,12 @@ namespace Audio
     #region IEnumerable<DeviceInstance> Members
 
     /// <summary>
-    /// The cast boxes List's struct enumerator. Adding to m_List during enumeration makes MoveNext
+    /// Returns List's struct enumerator, boxed. Adding to m_List during enumeration makes MoveNext
     /// throw.
     /// </summary>
     public virtual IEnumerator<DeviceInstance> GetEnumerator()
     {
-      return (System.Collections.Generic.IEnumerator<DeviceInstance>)(m_List.GetEnumerator());
+      return m_List.GetEnumerator();
     }
     
     public virtual System.Collections.IEnumerator GetEnumeratorNonGeneric()

@@ -121,11 +121,11 @@ namespace Audio
     }
     
     /// <summary>
-    /// The cast boxes List's struct enumerator. It walks m_List, not the native map itself.
+    /// Returns List's struct enumerator, boxed. It walks m_List, not the native map itself.
     /// </summary>
     public virtual IEnumerator<MidiAutomation> GetEnumerator()
     {
-      return (System.Collections.Generic.IEnumerator<MidiAutomation>)(m_List.GetEnumerator());
+      return m_List.GetEnumerator();
     }
     
     public virtual System.Collections.IEnumerator GetEnumeratorNonGeneric()

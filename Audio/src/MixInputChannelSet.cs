@@ -144,7 +144,7 @@ namespace Audio
     /// </summary>
     public virtual IEnumerator<MixInputChannel> GetEnumerator()
     {
-      return (System.Collections.Generic.IEnumerator<MixInputChannel>)(m_List.GetEnumerator());
+      return m_List.GetEnumerator();
     }
     
     public virtual System.Collections.IEnumerator GetEnumeratorNonGeneric()
@@ -395,19 +395,17 @@ namespace Audio
   class AutomationNotifySink:IDisposable{
     private unsafe AutomationNotifySinkThunk* t;
     private unsafe void Destroy()
-    {unsafe{
+    {
       if(t!=null)
       {
-        AutomationNotifySinkThunk* p=t;
-        // The sink handle lies four bytes into the thunk and has to be released before the thunk
-        // memory is deleted.
-        NativeMethods.DestroySinkHandle((SinkHandle*)((nint)p+4));
-        NativeMethods.delete((void*)p);
+        // The sink handle has to be released before the thunk memory is deleted.
+        NativeMethods.DestroySinkHandle(&t->m_handle);
+        NativeMethods.delete(t);
         // Clearing t turns repeat Dispose or Finalize calls into no-ops.
         t=null;
       }
 
-    }}
+    }
     ~AutomationNotifySink()
     {
       Destroy();
