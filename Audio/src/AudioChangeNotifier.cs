@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Object=System.Object;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 
@@ -21,11 +20,11 @@ namespace Audio
     {
       add
       {
-        m_PropertyChangedEventHandler= (PropertyChangedEventHandler) (global::System.Delegate.Combine(m_PropertyChangedEventHandler, value));}
+        m_PropertyChangedEventHandler= (PropertyChangedEventHandler) (Delegate.Combine(m_PropertyChangedEventHandler, value));}
 
       remove
       {
-        m_PropertyChangedEventHandler=(PropertyChangedEventHandler)(global::System.Delegate.Remove(m_PropertyChangedEventHandler,value));
+        m_PropertyChangedEventHandler=(PropertyChangedEventHandler)(Delegate.Remove(m_PropertyChangedEventHandler,value));
       }
     }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 
 namespace Audio
 {
@@ -38,7 +37,6 @@ namespace Audio
     public NotImplementedException(string file,int line):
       base(file,line)
     {
-      System.Diagnostics.Debug.Assert(true);
     }
   }
   public class MixerTopologyException : VerboseException

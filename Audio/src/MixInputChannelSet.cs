@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Object=System.Object;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 

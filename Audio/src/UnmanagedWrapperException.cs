@@ -7,7 +7,6 @@ namespace Audio
   {
     public UnmanagedWrapperException()
     {
-      System.Diagnostics.Debug.Assert(true);
     }
   }
 }
