@@ -389,19 +389,19 @@ namespace Audio
     private unsafe audio.IAudioNotifyChangeSupport* m_changeSupport;
   }
   /// <summary>
-  /// Owns one native thunk. Destroy frees it and nulls t, so later calls do nothing.
+  /// Owns one native thunk. Destroy frees it and nulls m_pThunk, so later calls do nothing.
   /// </summary>
   class AutomationNotifySink:IDisposable{
-    private unsafe AutomationNotifySinkThunk* t;
+    private unsafe AutomationNotifySinkThunk* m_pThunk;
     private unsafe void Destroy()
     {
-      if(t!=null)
+      if(m_pThunk!=null)
       {
         // The sink handle has to be released before the thunk memory is deleted.
-        NativeMethods.DestroySinkHandle(&t->m_handle);
-        NativeMethods.delete(t);
-        // Clearing t turns repeat Dispose or Finalize calls into no-ops.
-        t=null;
+        NativeMethods.DestroySinkHandle(&m_pThunk->m_handle);
+        NativeMethods.delete(m_pThunk);
+        // Clearing m_pThunk turns repeat Dispose or Finalize calls into no-ops.
+        m_pThunk=null;
       }
 
     }
@@ -412,8 +412,8 @@ namespace Audio
     /// <summary>
     /// Both operators return the raw thunk pointer, which is null after disposal.
     /// </summary>
-    public static unsafe AutomationNotifySinkThunk* op_AddressOf(AutomationNotifySink e){ return e.t;}
-    public static unsafe AutomationNotifySinkThunk* op_MemberSelection(AutomationNotifySink e){ return e.t;}
+    public static unsafe AutomationNotifySinkThunk* op_AddressOf(AutomationNotifySink e){ return e.m_pThunk;}
+    public static unsafe AutomationNotifySinkThunk* op_MemberSelection(AutomationNotifySink e){ return e.m_pThunk;}
 
      
     /// <summary>
